@@ -166,10 +166,8 @@ namespace TortaDor
             RFController receiver = keypads;
             if (receiver == null)
                 setIdResult.Text = "No keypads' receiver is connected";
-            else if (receiver.setID((int)keypadId.Value))
-                setIdResult.Text = "Keypad ID " + keypadId.Value + " set";
             else
-                setIdResult.Text = "Keypad ID " + keypadId.Value + " not set";
+                setIdResult.Text = "Keypad ID " + keypadId.Value + (receiver.setID((int)keypadId.Value) ? " set" : " not set");
         }
     }
 }

@@ -4,7 +4,6 @@
 // lines "SERIAL KEYPAD KEY" on standard input (for example "KP1 5 B"), or rf21x.press in a test.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 
 public class RF21xHidSerialNumbers : List<string>
