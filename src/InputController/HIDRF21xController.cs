@@ -122,7 +122,8 @@ namespace TortaDor.InputController
 
         public override void stopQuizWithTimer(int milliseconds)
         {
-            // Each call creates a new timer, and stopTimer stops only the most recent one.
+            // Each call stops the earlier timer and creates a new one.
+            stopTimer();
             this.timer = new System.Timers.Timer(milliseconds);
             this.timer.Elapsed += new System.Timers.ElapsedEventHandler((s, e) =>
             {
@@ -139,6 +140,7 @@ namespace TortaDor.InputController
             if (this.timer != null)
             {
                 this.timer.Stop();
+                this.timer.Dispose();
             }
         }
 
