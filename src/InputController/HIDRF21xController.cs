@@ -8,7 +8,7 @@ namespace TortaDor.InputController
 {
     class RecieverFinder
     {
-        public static List<HIDRF21xController> FindRecievers(ElriTra hand)
+        public static List<HIDRF21xController> FindRecievers(ElriTra window)
         {
             List<HIDRF21xController> controllers = new List<HIDRF21xController>();
 
@@ -17,7 +17,7 @@ namespace TortaDor.InputController
             RF21xHidSerialNumbers controllerSerialNames = rf21x.getHidSerialNumber();
             for (Int32 i = 0; i < controllerSerialNames.Count; i++)
             {
-                controllers.Add(new HIDRF21xController(hand, controllerSerialNames[i]));
+                controllers.Add(new HIDRF21xController(window, controllerSerialNames[i]));
             }
 
             return controllers;
@@ -43,14 +43,14 @@ namespace TortaDor.InputController
     public class HIDRF21xController: RFController
     {
         private RF21xDevice rf;
-        private ElriTra hand;
+        private ElriTra window;
         private Thread threadWaitForInput;
         private int additionalCountId;
         private System.Timers.Timer timer;
 
-        public HIDRF21xController(ElriTra hand, String port):base(port)
+        public HIDRF21xController(ElriTra window, String port):base(port)
         {
-            this.hand = hand;
+            this.window = window;
             rf = new RF21xDevice();
             additionalCountId = 0;
         }
@@ -74,9 +74,9 @@ namespace TortaDor.InputController
                     // additionalCountId, so with two receivers and an offset of 30, keypad 5 on
                     // the second one is reported as 35.
                     if (msg.messageType == rf21x.RF21X_MT_Teacher)
-                        hand.GetControllerInput("0", msg.data);
+                        window.GetControllerInput("0", msg.data);
                     else if (msg.messageType == rf21x.RF21X_MT_Student)
-                        hand.GetControllerInput((msg.keypadId + additionalCountId).ToString(), msg.data);
+                        window.GetControllerInput((msg.keypadId + additionalCountId).ToString(), msg.data);
                 }
                 else
                     Thread.Sleep(10);
