@@ -95,10 +95,10 @@ namespace TortaDor.InputController
         {
             // Starts a single-answer round before the reader thread exists; the result is returned
             // only after the thread has started.
-            bool test = rf.startQuiz(rf21x.RF21X_QT_Single);
+            bool started = rf.startQuiz(rf21x.RF21X_QT_Single);
             threadWaitForInput = new Thread(getMessage);
             threadWaitForInput.Start();
-            return test;
+            return started;
         }
 
         public override bool startQuiz(QuizType type)
