@@ -30,7 +30,7 @@ namespace TortaDor.InputController
             List<RFController> result = new List<RFController>();
             foreach (HIDRF21xController receiver in receivers)
             {
-                result.Add((RFController)receiver);
+                result.Add(receiver);
             }
             return result;
         }
@@ -151,7 +151,7 @@ namespace TortaDor.InputController
 
         public override bool connect(Int32 min, Int32 max, ReceiverType receiverType)
         {
-            return connect(min, max, receiverType, (Int32)rf21x.RF21X_DT_RF217);
+            return connect(min, max, receiverType, rf21x.RF21X_DT_RF217);
         }
 
         public override bool connect(Int32 min, Int32 max, ReceiverType receiverType, Int32 receiverVersion)
