@@ -84,7 +84,7 @@ namespace TortaDor
         private void Connect(Message msg)
         {
             Disconnect();
-            List<RFController> found = RecieverFinder.ToMultipleList(RecieverFinder.FindRecievers(this));
+            List<RFController> found = RecieverFinder.ToRFControllerList(RecieverFinder.FindRecievers(this));
             int next = 0;
             MessageSend reply = new MessageSend { action = "connect", numControllers = msg.numControllers, numBuzzers = msg.numBuzzers };
             if (msg.numControllers > 0)

@@ -25,7 +25,7 @@ namespace TortaDor.InputController
 
 
 
-        public static List<RFController> ToMultipleList(List<HIDRF21xController> receivers)
+        public static List<RFController> ToRFControllerList(List<HIDRF21xController> receivers)
         {
             List<RFController> result = new List<RFController>();
             foreach (HIDRF21xController receiver in receivers)
